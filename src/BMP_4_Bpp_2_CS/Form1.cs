@@ -150,6 +150,7 @@ namespace BMP_4_Bpp_2
 
 						m = 0;
 						n = 0;
+						o = (i - l);
 						q = "latodx";
 						rettangolo((uint)System.Math.Round(n), (uint)System.Math.Round(m), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 0);
 						rettangolo((uint)System.Math.Round(k), (uint)System.Math.Round(k), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 7);
@@ -193,6 +194,8 @@ namespace BMP_4_Bpp_2
 				r.Save(q + ".bmp", System.Drawing.Imaging.ImageFormat.Bmp);
 				r.Save(q + ".tiff", System.Drawing.Imaging.ImageFormat.Tiff);
 			}
+			// libera la memoria della bitmap
+			r.Dispose();
 		}
 
 		public void rettangolo(uint x1, uint y1, uint x2, uint y2, uint larghezza, uint altezza, byte[] vettore, byte colore)

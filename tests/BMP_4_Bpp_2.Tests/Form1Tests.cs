@@ -47,6 +47,11 @@ namespace BMP_4_Bpp_2.Tests
 					Assert.Equal(bianco, latosx.GetPixel(10, 10).ToArgb());
 					Assert.Equal(nero, latosx.GetPixel(500, 1000).ToArgb());
 				}
+				// latodx è alto quanto latosx, non quanto superiore
+				using (Bitmap latodx = new Bitmap("latodx.bmp"))
+				{
+					Assert.Equal(nero, latodx.GetPixel(500, 20000).ToArgb());
+				}
 				using (Bitmap elle = new Bitmap("elle rovesciata.bmp"))
 				using (Bitmap tiff = new Bitmap("elle rovesciata.tiff"))
 				{
