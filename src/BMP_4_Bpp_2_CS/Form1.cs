@@ -16,36 +16,36 @@ namespace BMP_4_Bpp_2
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
-			int a = 1000;
-			int b = 2000;
-			int c = 65;
-			int d = 5;
-			double f = 14.17d;
+			int larghezza_tetto_mm = 1000;
+			int altezza_base_mm = 2000;
+			int larghezza_ripiegata_mm = 65;
+			int spessore_lati_mm = 5;
+			double fattore_scala = 14.17d;
 			// fattore di scala
 			int g = 1;
 			// verticle tra due elle di fronte
 
-			double h = System.Math.Truncate(a * f) - 1 ;
+			double larghezza_tetto = System.Math.Truncate(larghezza_tetto_mm * fattore_scala) - 1 ;
 			// larghezza del tetto rettangolare in pixel
-			double i = System.Math.Truncate(b * f) - 1;
+			double altezza_base = System.Math.Truncate(altezza_base_mm * fattore_scala) - 1;
 			// altezza della base rettangolare in pixel
-			double j = System.Math.Truncate(c * f) - 1;
+			double larghezza_ripiegata = System.Math.Truncate(larghezza_ripiegata_mm * fattore_scala) - 1;
 			// larghezza parte ripiegata tetto rettangolare a "L" in
 			// pixel
-			double k = System.Math.Truncate(d* f) - 1;
+			double spessore_lati = System.Math.Truncate(spessore_lati_mm* fattore_scala) - 1;
 			// spessore dei lati in pixel dello strato nero
-			int l = checked((int)(1000 * g) - 1);
+			int larghezza_strato = checked((int)(1000 * g) - 1);
 			// larghezza dello strato nero
 
-			double m = default, n = default, o = default, p;
-			string q = "";
-			p = l;
+			double y1 = default, x1 = default, y2 = default, x2;
+			string nomefile = "";
+			x2 = larghezza_strato;
 
 			// lato in comune o bianco degli oggetti
-			Bitmap r = new System.Drawing.Bitmap((int)(System.Math.Round(p)), (int)(System.Math.Round(i - l)), System.Drawing.Imaging.PixelFormat.Format4bppIndexed);
-            r.SetResolution(360, 360);
+			Bitmap immagine = new System.Drawing.Bitmap((int)(System.Math.Round(x2)), (int)(System.Math.Round(altezza_base - larghezza_strato)), System.Drawing.Imaging.PixelFormat.Format4bppIndexed);
+            immagine.SetResolution(360, 360);
             // file bmp compatibile con il bmp del LAP
-            ColorPalette _pallete = r.Palette;
+            ColorPalette _pallete = immagine.Palette;
 
             int id;
 
@@ -64,8 +64,8 @@ namespace BMP_4_Bpp_2
 				}
 			}
 
-			r.Palette = _pallete;
-			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(0, 0, r.Width, r.Height);
+			immagine.Palette = _pallete;
+			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(0, 0, immagine.Width, immagine.Height);
 
 			// cinque iterazioni, una per ogni figura
 			
@@ -81,7 +81,7 @@ namespace BMP_4_Bpp_2
 					case 0:
 
 						// blocca la zona di memoria di r
-						_matricedati = r.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, r.PixelFormat);
+						_matricedati = immagine.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, immagine.PixelFormat);
 
 						// stabilisce il punto di partenza per il
 						// quale passare i dati dell'array _vettorebyte
@@ -90,27 +90,27 @@ namespace BMP_4_Bpp_2
 
 						// alloca un array grande quanto la zona di
 						// memoria di _matricedati
-						grandezzaarray = r.Height * System.Math.Abs(_matricedati.Stride);
+						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 
 						// alloca l'array _vettorebyte
 						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
 
 						// indico l'origine del rettangolo
-						m = 0;
-						n = 0;
+						y1 = 0;
+						x1 = 0;
 
 						// calcolo la grandezza di y per disegnare un
 						// rettangolo y1 e y2 sono i valori (in pixel)
 						// degli angoli alto sinistra e basso destra
-						o = (i - l);
-						q = "latosx";
-						rettangolo((uint)System.Math.Round(n), (uint)System.Math.Round(m), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 0);
-						rettangolo((uint)System.Math.Round(k), (uint)System.Math.Round(k), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 7);
+						y2 = (altezza_base - larghezza_strato);
+						nomefile = "latosx";
+						rettangolo((uint)System.Math.Round(x1), (uint)System.Math.Round(y1), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 0);
+						rettangolo((uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
 						break;
 					case 1:
 
 						// blocca la zona di memoria di r
-						_matricedati = r.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, r.PixelFormat);
+						_matricedati = immagine.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, immagine.PixelFormat);
 
 						// stabilisce il punto di partenza per il
 						// quale passare i dati dell'array _vettorebyte
@@ -119,22 +119,22 @@ namespace BMP_4_Bpp_2
 
 						// alloca un array grande quanto la zona di
 						// memoria di _matricedati
-						grandezzaarray = r.Height * System.Math.Abs(_matricedati.Stride);
+						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 
 						// alloca l'array _vettorebyte
 						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
 
-						m = 0;
-						n = 0;
-						o = (h - l);
-						q = "superiore";
-						rettangolo((uint)System.Math.Round(n), (uint)System.Math.Round(m), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 0);
-						rettangolo((uint)System.Math.Round(k), (uint)System.Math.Round(k), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 7);
+						y1 = 0;
+						x1 = 0;
+						y2 = (larghezza_tetto - larghezza_strato);
+						nomefile = "superiore";
+						rettangolo((uint)System.Math.Round(x1), (uint)System.Math.Round(y1), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 0);
+						rettangolo((uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
 						break;
 					case 2:
 
 						// blocca la zona di memoria di r
-						_matricedati = r.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, r.PixelFormat);
+						_matricedati = immagine.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, immagine.PixelFormat);
 
 						// stabilisce il punto di partenza per il
 						// quale passare i dati dell'array _vettorebyte
@@ -143,43 +143,43 @@ namespace BMP_4_Bpp_2
 
 						// alloca un array grande quanto la zona di
 						// memoria di _matricedati
-						grandezzaarray = r.Height * System.Math.Abs(_matricedati.Stride);
+						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 
 						// alloca l'array _vettorebyte
 						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
 
-						m = 0;
-						n = 0;
-						o = (i - l);
-						q = "latodx";
-						rettangolo((uint)System.Math.Round(n), (uint)System.Math.Round(m), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 0);
-						rettangolo((uint)System.Math.Round(k), (uint)System.Math.Round(k), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 7);
+						y1 = 0;
+						x1 = 0;
+						y2 = (altezza_base - larghezza_strato);
+						nomefile = "latodx";
+						rettangolo((uint)System.Math.Round(x1), (uint)System.Math.Round(y1), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 0);
+						rettangolo((uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
 						break;
 
 					case 3: // base
 
-						_matricedati = r.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, r.PixelFormat);
+						_matricedati = immagine.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, immagine.PixelFormat);
 						prima_riga = _matricedati.Scan0;
-						grandezzaarray = r.Height * System.Math.Abs(_matricedati.Stride);
+						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
-						m = 0;
-						n = 0;
-						q = "base";
-						rettangolo((uint)System.Math.Round(n), (uint)System.Math.Round(m), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 0);
-						rettangolo((uint)System.Math.Round(k), (uint)System.Math.Round(k), (uint)System.Math.Round(p), (uint)System.Math.Round(o), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 7);
+						y1 = 0;
+						x1 = 0;
+						nomefile = "base";
+						rettangolo((uint)System.Math.Round(x1), (uint)System.Math.Round(y1), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 0);
+						rettangolo((uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(spessore_lati), (uint)System.Math.Round(x2), (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
 						break;
 
 					case 4: // figura elle rovesciata
 
-						_matricedati = r.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, r.PixelFormat);
+						_matricedati = immagine.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, immagine.PixelFormat);
 						prima_riga = _matricedati.Scan0;
-						grandezzaarray = r.Height * System.Math.Abs(_matricedati.Stride);
+						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
-						m = 0;
-						n = 0;
-						q = "elle rovesciata";
-						rettangolo(200, (uint)(500), (uint)(System.Math.Round(p)), 700, (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 7);
-						rettangolo(200, (uint)(700), 400, (uint)(System.Math.Round((double)o)), (uint)_matricedati.Stride, (uint)r.Height, _vettorebyte, 7);
+						y1 = 0;
+						x1 = 0;
+						nomefile = "elle rovesciata";
+						rettangolo(200, (uint)(500), (uint)(System.Math.Round(x2)), 700, (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
+						rettangolo(200, (uint)(700), 400, (uint)(System.Math.Round((double)y2)), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
 
 						break;
 				}
@@ -188,14 +188,14 @@ namespace BMP_4_Bpp_2
                 // di memoria di _matricedati
                 Marshal.Copy(_vettorebyte, 0, prima_riga, grandezzaarray);
 				// sblocca la zona di memoria di r
-				r.UnlockBits(_matricedati);
+				immagine.UnlockBits(_matricedati);
 				// salva sul disco il file bmp e il file tiff
 
-				r.Save(q + ".bmp", System.Drawing.Imaging.ImageFormat.Bmp);
-				r.Save(q + ".tiff", System.Drawing.Imaging.ImageFormat.Tiff);
+				immagine.Save(nomefile + ".bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+				immagine.Save(nomefile + ".tiff", System.Drawing.Imaging.ImageFormat.Tiff);
 			}
 			// libera la memoria della bitmap
-			r.Dispose();
+			immagine.Dispose();
 		}
 
 		public void rettangolo(uint x1, uint y1, uint x2, uint y2, uint larghezza, uint altezza, byte[] vettore, byte colore)

@@ -32,10 +32,10 @@ namespace BMP_4_Bpp_2.Tests
 				{
 					finestra.Show();
 				}
-				foreach (string q in new[] { "latosx", "superiore", "latodx", "base", "elle rovesciata" })
+				foreach (string nomefile in new[] { "latosx", "superiore", "latodx", "base", "elle rovesciata" })
 				{
-					Assert.True(File.Exists(q + ".bmp"), q + ".bmp");
-					Assert.True(File.Exists(q + ".tiff"), q + ".tiff");
+					Assert.True(File.Exists(nomefile + ".bmp"), nomefile + ".bmp");
+					Assert.True(File.Exists(nomefile + ".tiff"), nomefile + ".tiff");
 				}
 				int bianco = Color.White.ToArgb(), nero = Color.Black.ToArgb();
 				using (Bitmap latosx = new Bitmap("latosx.bmp"))
