@@ -34,7 +34,7 @@ namespace BMP_4_Bpp_2
 			// pixel
 			double spessore_lati = System.Math.Truncate(spessore_lati_mm* fattore_scala) - 1;
 			// spessore dei lati in pixel dello strato nero
-			int larghezza_strato = checked((int)(1000 * g) - 1);
+			int larghezza_strato = 1000 * g - 1;
 			// larghezza dello strato nero
 
 			double y1 = default, x1 = default, y2 = default, x2;
@@ -93,7 +93,7 @@ namespace BMP_4_Bpp_2
 						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 
 						// alloca l'array _vettorebyte
-						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
+						_vettorebyte = new byte[grandezzaarray];
 
 						// indico l'origine del rettangolo
 						y1 = 0;
@@ -122,7 +122,7 @@ namespace BMP_4_Bpp_2
 						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 
 						// alloca l'array _vettorebyte
-						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
+						_vettorebyte = new byte[grandezzaarray];
 
 						y1 = 0;
 						x1 = 0;
@@ -146,7 +146,7 @@ namespace BMP_4_Bpp_2
 						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
 
 						// alloca l'array _vettorebyte
-						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
+						_vettorebyte = new byte[grandezzaarray];
 
 						y1 = 0;
 						x1 = 0;
@@ -161,7 +161,7 @@ namespace BMP_4_Bpp_2
 						_matricedati = immagine.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, immagine.PixelFormat);
 						prima_riga = _matricedati.Scan0;
 						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
-						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
+						_vettorebyte = new byte[grandezzaarray];
 						y1 = 0;
 						x1 = 0;
 						nomefile = "base";
@@ -174,12 +174,12 @@ namespace BMP_4_Bpp_2
 						_matricedati = immagine.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, immagine.PixelFormat);
 						prima_riga = _matricedati.Scan0;
 						grandezzaarray = immagine.Height * System.Math.Abs(_matricedati.Stride);
-						_vettorebyte = new byte[(grandezzaarray - 1) + 1];
+						_vettorebyte = new byte[grandezzaarray];
 						y1 = 0;
 						x1 = 0;
 						nomefile = "elle rovesciata";
-						rettangolo(200, (uint)(500), (uint)(System.Math.Round(x2)), 700, (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
-						rettangolo(200, (uint)(700), 400, (uint)(System.Math.Round((double)y2)), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
+						rettangolo(200, 500, (uint)System.Math.Round(x2), 700, (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
+						rettangolo(200, 700, 400, (uint)System.Math.Round(y2), (uint)_matricedati.Stride, (uint)immagine.Height, _vettorebyte, 7);
 
 						break;
 				}
@@ -203,44 +203,38 @@ namespace BMP_4_Bpp_2
 
 			// in orizzontale i pixel sono divisi per due perché
 			// ogni byte contiene due pixel
-			x1 = (uint)(x1 / 2);
-			x2 = (uint)(x2 / 2);
+			x1 = x1 / 2;
+			x2 = x2 / 2;
 
 			// verifica di non sforare la grandezza di memoria della
 			// matrice per disegnare l'immagine
 			if (!(x1 < larghezza))
 			{
-				x1 = (uint)((long)larghezza - 1);
+				x1 = larghezza - 1;
 			}
 			if (!(x2 < larghezza))
 			{
-				x2 = (uint)((long)larghezza - 1);
+				x2 = larghezza - 1;
 			}
 			if (!(y1 < altezza))
 			{
-				y1 = (uint)((long)altezza - 1);
+				y1 = altezza - 1;
 			}
 			if (!(y2 < altezza))
 			{
-				y2 = (uint)((long)altezza - 1);
+				y2 = altezza - 1;
 			}
 
             // creo parola di due pixel uguali
 
             colore = (byte)(colore + colore * 16);
 
-            uint j;
-            uint numero = x1;
-			uint largh = x2;
-			for (uint i = numero; i <= largh; i++)
+			for (uint i = x1; i <= x2; i++)
 			{
-				uint alt = y1;
-				uint alt2 = y2;
-				for (j = alt; j <= alt2; j++)
+				for (uint j = y1; j <= y2; j++)
 				{
 					// il doppio pixel in ordine di memoria inverso
-					uint indice = (i + j * larghezza);
-					vettore[(int)indice] = colore;
+					vettore[i + j * larghezza] = colore;
 				}
 			}
 
